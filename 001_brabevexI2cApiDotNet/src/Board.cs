@@ -1,0 +1,116 @@
+using System;
+using System.Threading;
+
+namespace brabevex.I2cApi.DotNet
+{
+	/// <summary>
+	/// Board
+	/// </summary>
+	public class Board: IDisposable
+	{
+		/// <summary>
+		/// The state values start at zero for unknown, and each combination of a held-low line has
+		/// its own value.
+		/// </summary>
+		public enum I2cBusStates
+		{
+			I2C_BUS_STATE_UNKNOWN			= 0x0,
+			I2C_BUS_STATE_NORMAL			= 0x1,
+			I2C_BUS_STATE_SCL_LOW			= 0x2,
+			I2C_BUS_STATE_SDA_LOW			= 0x3,
+			I2C_BUS_STATE_SCL_SDA_LOW		= 0x4
+		}
+
+		/// <summary>
+		/// Freigeben aller vom Objekt verwendeten Ressourcen 
+		/// </summary>
+		public virtual unsafe void Dispose()
+		{
+			// The pointer is read into a local and the field is cleared afterwards, so a second
+			// Dispose finds null and does not disconnect or delete again.
+			brabevex.I2cApi.Cpp.CBoard* dispose_m_board;
+			// check thread
+			if (m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+				throw (new ExceptionThreading ());
+
+			// free board
+			GC.SuppressFinalize(this);
+			if ((dispose_m_board = this.m_board) != null)
+			{
+			  // The board is disconnected before its native object is deleted.
+			  dispose_m_board->disconnect();
+			  Module.delete(dispose_m_board);
+			}
+			this.m_board = null;
+		}
+
+		#region Properties
+
+		/// <summary>
+		/// Verwaltet den Tracer für diese Karte
+		/// </summary>
+		public Tracer Tracer
+		{
+			get	
+			{
+				// This thread check is repeated in each accessor, so none of the managed helpers
+				// can be reached from a foreign thread.
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+  					throw (new ExceptionThreading ());
+				return this.m_tracer_managed;
+			}
+		}
+
+		/// <summary>
+		/// Verwaltet den ADC für diese Karte
+		/// </summary>
+		public Adc Adc
+		{
+			get
+			{
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+					throw (new ExceptionThreading ());
+				return this.m_adc_managed;
+			}
+		}
+			
+		/// <summary>
+		/// Verwaltet den Master-Modus für diese Karte
+		/// </summary>
+		public Master Master
+		{
+			get
+			{
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+					throw (new ExceptionThreading ());
+				return this.m_master_managed;
+			}
+		}
+			
+		/// <summary>
+		/// Verwaltet den Slave-Modus für diese Karte
+		/// </summary>
+		public Slave Slave
+		{
+			get
+			{
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+					throw (new ExceptionThreading ());
+				return this.m_slave_managed;
+			}
+		}
+		
+		#endregion
+
+		private unsafe brabevex.I2cApi.Cpp.CBoard* m_board;
+		private Tracer m_tracer_managed;
+		private Adc m_adc_managed;
+		private Master m_master_managed;
+		private Slave m_slave_managed;
+		/// <summary>
+		/// Hash code of the owning thread, compared against the current thread on every public
+		/// access.
+		/// </summary>
+		private int m_thread_hash_code;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace brabevex.I2cApi.DotNet
+{
+	/// <summary>
+	/// Has only an empty constructor and no members.
+	/// </summary>
+	class Convert
+	{
+		/// <summary>
+		/// Construtor
+		/// </summary>
+		public Convert()
+		{
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace brabevex.I2cApi.DotNet
+{
+	/// <summary>
+	/// Master-Modus Empfangs Nachrichten Klasse-Objekt
+	/// </summary>
+	public partial class MasterMessageRx : MasterMessage
+	{
+		/// <summary>
+		/// Implements support for this method to provide a memberwise shallow copy of an object. 
+		/// </summary>
+		public override object Clone()
+		{	int index;
+			// The received bytes are copied one by one into the fresh list that the constructor
+			// creates.
+			MasterMessageRx m_rx = new MasterMessageRx(this.Address, this.NumberOfBytes);
+			for (index = 0; index < this.Data.Count; index++)
+			{
+				m_rx.Data.Add(this.Data[index]);
+			}
+			return m_rx;
+		}
+
+		/// <summary>
+		/// I<sup>2</sup>C empfangene Daten in Bytes
+		/// </summary>
+		public UInt32 BytesTransferred
+		{
+			// Derived from the data list, so it has no setter and always equals Data.Count.
+			get { return (UInt32)Data.Count;}
+		}
+
+		/// <summary>
+		/// Zu übertragene I<sup>2</sup>C-Bytes
+		/// </summary>
+		public UInt32 NumberOfBytes
+		{
+			get { return this.m_number_bytes;}
+			set { this.m_number_bytes = value;}
+		}
+
+		private UInt32 m_number_bytes;
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace brabevex.I2cApi.DotNet
+{
+	/// <summary>
+	/// Master-Modus Transmit Nachricht Klasse-Objekt
+	/// </summary>
+	public partial class MasterMessageTx : MasterMessage
+	{
+		/// <summary>
+		/// Implements support for this method to provide a memberwise shallow copy of an object. 
+		/// </summary>
+		public override object Clone()
+		{ 
+			// The constructor clones address and data again, so the copy shares neither with this
+			// message.
+			MasterMessageTx m_tx = new MasterMessageTx(this.Address, this.Data);
+			// The transfer count is copied by hand because the constructor does not take it.
+			m_tx.BytesTransferred = BytesTransferred;
+			return m_tx;
+		}
+
+		/// <summary>
+		/// zu übertragende I<sup>2</sup>C-Bytes
+		/// </summary>
+		public UInt32 BytesTransferred
+		{
+			get { return this.m_bytes_transferred;}
+			set { this.m_bytes_transferred = value;}
+		}
+
+		private UInt32 m_bytes_transferred;
+	}
+}
