@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 
+using Module = brabevex.I2cApi.Cpp.Module;
+
 namespace brabevex.I2cApi.DotNet
 {
 	/// <summary>
@@ -19,6 +21,41 @@ namespace brabevex.I2cApi.DotNet
 			I2C_BUS_STATE_SCL_LOW			= 0x2,
 			I2C_BUS_STATE_SDA_LOW			= 0x3,
 			I2C_BUS_STATE_SCL_SDA_LOW		= 0x4
+		}
+
+		/// <summary>
+		/// Konstruktor: only the creating thread may use the board.
+		/// </summary>
+		public unsafe Board()
+		{
+			this.m_thread_hash_code = Thread.CurrentThread.GetHashCode ();
+			this.m_board = (brabevex.I2cApi.Cpp.CBoard*)Module.@new((ulong)sizeof(brabevex.I2cApi.Cpp.CBoard));
+			this.m_board->ctor();
+			this.m_tracer_managed = new Tracer();
+			this.m_adc_managed = new Adc(this.m_board->adc());
+			this.m_master_managed = new Master(this.m_board->master());
+			this.m_slave_managed = new Slave(this.m_board->slave());
+		}
+
+		/// <summary>
+		/// Öffnet die Karte mit Typ und Seriennummer
+		/// </summary>
+		/// <param name="hardware_info">Typ und Seriennummer der Karte</param>
+		public unsafe void Open(HardwareInfo hardware_info)
+		{
+			if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+				throw (new ExceptionThreading ());
+			this.m_board->connect((int)hardware_info.board_type, hardware_info.serial_number);
+		}
+
+		/// <summary>
+		/// Schließt die Karte
+		/// </summary>
+		public unsafe void Close()
+		{
+			if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+				throw (new ExceptionThreading ());
+			this.m_board->disconnect();
 		}
 
 		/// <summary>
@@ -45,6 +82,34 @@ namespace brabevex.I2cApi.DotNet
 		}
 
 		#region Properties
+
+		public unsafe bool IsOpen
+		{
+			get
+			{
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+					throw (new ExceptionThreading ());
+				return this.m_board->is_connected();
+			}
+		}
+
+		/// <summary>
+		/// Typ, Seriennummer und Softwarelizenzen, wie die geöffnete Karte sie meldet
+		/// </summary>
+		public unsafe HardwareInfo HardwareInfoOfOpenBoard
+		{
+			get
+			{
+				if (this.m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
+					throw (new ExceptionThreading ());
+				HardwareInfo hardware_info = new HardwareInfo();
+				hardware_info.board_type = (BoardType)this.m_board->board_type();
+				hardware_info.serial_number = this.m_board->serial_number();
+				hardware_info.software_licenses.labview = this.m_board->labview_license();
+				hardware_info.software_licenses.flasher = this.m_board->flasher_license();
+				return hardware_info;
+			}
+		}
 
 		/// <summary>
 		/// Verwaltet den Tracer für diese Karte

@@ -31,6 +31,20 @@ namespace brabevex.I2cApi.DotNet
 		}
 
 		/// <summary>
+		/// Setzt die Adresse: over 0x7F (7-bit) or 0x3FF (10-bit) throws
+		/// ArgumentOutOfRangeException.
+		/// </summary>
+		/// <param name="address">I<sup>2</sup>C Adresse</param> 
+		/// <param name="ten_bit_address">10-bit Adressmodus</param>
+		public void SetAddress(System.UInt16 address, [MarshalAs(UnmanagedType.U1)] bool ten_bit_address)
+		{
+			if (address > (ten_bit_address ? 0x3FF : 0x7F))
+				throw new ArgumentOutOfRangeException("address");
+			this.m_address = address;
+			this.m_ten_bit_address = ten_bit_address;
+		}
+
+		/// <summary>
 		/// Implements support for this method to provide a memberwise shallow copy of an object. 
 		/// </summary>
 		public virtual object Clone()

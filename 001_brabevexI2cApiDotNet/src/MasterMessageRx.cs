@@ -8,6 +8,16 @@ namespace brabevex.I2cApi.DotNet
 	public partial class MasterMessageRx : MasterMessage
 	{
 		/// <summary>
+		/// Konstruktor
+		/// </summary>
+		/// <param name="i2c_address">Zu verwendende I<sup>2</sup>C-Adresse</param>
+		/// <param name="number_of_bytes">Zu empfangende I<sup>2</sup>C-Bytes</param>
+		public MasterMessageRx(I2cAddress i2c_address, UInt32 number_of_bytes) : base(i2c_address)
+		{
+			this.m_number_bytes = number_of_bytes;
+		}
+
+		/// <summary>
 		/// Implements support for this method to provide a memberwise shallow copy of an object. 
 		/// </summary>
 		public override object Clone()

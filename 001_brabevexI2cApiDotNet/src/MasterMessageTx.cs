@@ -8,6 +8,15 @@ namespace brabevex.I2cApi.DotNet
 	public partial class MasterMessageTx : MasterMessage
 	{
 		/// <summary>
+		/// Konstruktor
+		/// </summary>
+		/// <param name="i2c_address">Zu verwendende I<sup>2</sup>C-Adresse</param>
+		/// <param name="data">Zu übertragene I<sup>2</sup>C Daten</param>
+		public MasterMessageTx(I2cAddress i2c_address, ArrayListByte data) : base(i2c_address, data)
+		{
+		}
+
+		/// <summary>
 		/// Implements support for this method to provide a memberwise shallow copy of an object. 
 		/// </summary>
 		public override object Clone()

@@ -10,6 +10,15 @@ namespace brabevex.I2cApi.DotNet
 	public class Slave
 	{
 		/// <summary>
+		/// Konstruktor
+		/// </summary>
+		/// <param name="slave">Zeiger auf CSlave-Objekt</param>
+		public unsafe Slave(brabevex.I2cApi.Cpp.CSlave* slave)
+		{
+			this.m_slave = slave;
+		}
+
+		/// <summary>
 		/// Slave-Modus eventhandler interface während TransferData
 		/// </summary>
 		/// <param name="slave">Zeiger auf CSlave-Objekt</param>
@@ -75,5 +84,16 @@ namespace brabevex.I2cApi.DotNet
 		/// Native converters that forward transmitter and receiver callbacks.
 		/// </summary>
 		private unsafe ConvertReceiverAddressed* m_convert_receiver_addressed;
+	}
+
+	/// <summary>
+	/// Native converters of the addressed callbacks; only their pointer types are used here.
+	/// </summary>
+	struct ConvertTransmitterAddressed
+	{
+	}
+
+	struct ConvertReceiverAddressed
+	{
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 using _t = brabevex.I2cApi.Cpp._t;
@@ -29,6 +31,32 @@ namespace brabevex.I2cApi.DotNet
 
         public partial class StartReferencesList
         {
+            unsafe public StartReferencesList()
+            {
+                m_lock = new Object();
+                m_data = (std.bu*)Cpp.Module.@new((ulong)sizeof(std.bu));
+            }
+
+            unsafe ~StartReferencesList()
+            {
+                Cpp.Module.delete(m_data);
+            }
+
+            unsafe public void Add(int index)
+            {
+                m_data->push_back(index);
+            }
+
+            unsafe public void RemoveFront()
+            {
+                m_data->pop_front();
+            }
+
+            unsafe public void InsertFront(int index)
+            {
+                m_data->push_front(index);
+            }
+
             unsafe public void LockMutex()
             {
                 Monitor.Enter(m_lock);
@@ -83,6 +111,97 @@ namespace brabevex.I2cApi.DotNet
             unsafe std.bu* m_data;
 
             object m_lock;
+        }
+
+        /// <summary>
+        /// Messages are kept in memory; the on-disk cache fields stay unused.
+        /// </summary>
+        unsafe public TracerMessageList()
+        {
+            m_lock = new Object();
+            m_cache_blocks = (std.bz*)Cpp.Module.@new((ulong)sizeof(std.bz));
+            m_start_references = new StartReferencesList();
+            m_size_limit = Int32.MaxValue;
+            m_temp_path = (sbyte*)Marshal.StringToHGlobalAnsi(Path.GetTempPath());
+        }
+
+        public virtual unsafe void Dispose()
+        {
+            Monitor.Enter(m_lock);
+
+            Cpp.Module.delete(m_cache_blocks);
+            m_cache_blocks = null;
+            Marshal.FreeHGlobal((IntPtr)m_temp_path);
+            m_temp_path = null;
+
+            Monitor.Exit(m_lock);
+        }
+
+        /// <summary>
+        /// Stores the message under the next absolute index, then drops the oldest messages past
+        /// SizeLimit.
+        /// </summary>
+        unsafe public void Add(TracerMessage msg)
+        {
+            Cpp.SI2cMessage unmanaged_msg = new Cpp.SI2cMessage();
+
+            ConvertMessage.ToUnmanaged(msg, &unmanaged_msg);
+
+            Monitor.Enter(m_lock);
+
+            StartReferencesAdd(&unmanaged_msg, (int)m_add_next_element_index);
+            m_cache_blocks->push_back(unmanaged_msg);
+            ++m_add_next_element_index;
+
+            if ((uint)GetCountBackend() > m_size_limit)
+            {
+                RemoveBackend(GetCountBackend() - (int)m_size_limit);
+            }
+
+            Monitor.Exit(m_lock);
+        }
+
+        /// <summary>
+        /// Message at an absolute index between FirstElementIndex and LastElementIndex.
+        /// </summary>
+        unsafe public TracerMessage this[int index]
+        {
+            get
+            {
+                TracerMessage msg = new TracerMessage();
+
+                Monitor.Enter(m_lock);
+
+                if (index < (int)m_number_of_removed_elements || index >= (int)m_add_next_element_index)
+                {
+                    Monitor.Exit(m_lock);
+
+                    throw new ExceptionTracerMessageListOutOfRange();
+                }
+
+                ConvertMessage.ToManaged(m_cache_blocks->at((uint)(index - (int)m_number_of_removed_elements)), msg);
+
+                Monitor.Exit(m_lock);
+
+                return msg;
+            }
+        }
+
+        /// <summary>
+        /// Drops the oldest count messages (at most Count) and moves the start references on.
+        /// </summary>
+        unsafe private void RemoveBackend(int count)
+        {
+            count = Math.Min(count, GetCountBackend());
+
+            for (int i = 0; i < count; ++i)
+            {
+                m_cache_blocks->pop_front();
+            }
+
+            m_number_of_removed_elements += (uint)count;
+
+            StartReferencesRemove();
         }
 
         /// <summary>
