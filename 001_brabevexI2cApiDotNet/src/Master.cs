@@ -84,7 +84,7 @@ namespace brabevex.I2cApi.DotNet
 					this.OnTransferDataStatus((UInt32)(index + 1), (UInt32)msg_list.Count, ref continue_master);
 			}
 		}
-
+		
 		/// <summary>
 		/// Native master and the native status converter that feeds OnTransferDataStatus.
 		/// </summary>
