@@ -29,6 +29,7 @@ public class TracerMessageListTests
 		Assert.Equal(0x100000005UL, list[4].timestamp);
 		Assert.Equal(1, list[20UL]);
 		Assert.Equal(1, list[25UL]);
+		Assert.Equal(4, list[0x100000005UL]);
 		Assert.Equal(new[] { 0, 3 }, new[] { list.StartReferences[0], list.StartReferences[1] });
 
 		list.SizeLimit = 3;
@@ -45,6 +46,7 @@ public class TracerMessageListTests
 		Assert.Equal(0, list.Count);
 		Assert.Equal(-1, list.FirstElementIndex);
 		Assert.Equal(0, list.StartReferences.Count);
+		Assert.Throws<ArgumentOutOfRangeException>(() => list.StartReferences[0]);
 		list.Dispose();
 	}
 }

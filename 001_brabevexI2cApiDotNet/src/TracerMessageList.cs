@@ -83,12 +83,10 @@ namespace brabevex.I2cApi.DotNet
                     else
                     {
                         // The element count is read as an Int32 at byte offset 16 of the native
-                        // container. Casting to uint makes size - 1 wrap when size is 0, so an
-                        // empty list fails only through the negative-index check and the
-                        // comparison below.
+                        // container.
                         uint size = (uint)*(int*)((Byte*)m_data + 16);
 
-                        if ((uint)index > size - 1)
+                        if ((uint)index >= size)
                         {
                             throw new ArgumentOutOfRangeException();
                         }
@@ -205,11 +203,15 @@ namespace brabevex.I2cApi.DotNet
         }
 
         /// <summary>
-        /// Removes every stored element. Unlike Remove, this does not take m_lock itself.
+        /// Removes every stored element.
         /// </summary>
         public void Clear()
         {
+            Monitor.Enter(m_lock);
+
             RemoveBackend(GetCountBackend());
+
+            Monitor.Exit(m_lock);
         }
 
         public void Remove(int count)
@@ -291,7 +293,7 @@ namespace brabevex.I2cApi.DotNet
 
                         // Bounds move to middle rather than middle plus or minus one, so the loop
                         // ends when right - left drops to 1. For example, left 10 and right 11
-                        // stops and yields 10.
+                        // stops and yields 10, or 11 on an exact match there.
                         if (msg.timestamp < timestamp)
                         {
                             left = middle;
@@ -315,6 +317,13 @@ namespace brabevex.I2cApi.DotNet
                 if (!done)
                 {
                     ret = left;
+
+                    // The loop never compares the right bound, so an exact match there is
+                    // checked here.
+                    if (right != left && this[right].timestamp == timestamp)
+                    {
+                        ret = right;
+                    }
                 }
 
                 Monitor.Exit(m_lock);
