@@ -59,11 +59,11 @@ namespace brabevex.I2cApi.DotNet
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected void raise_OnTransmitterAddressed(Slave slave, I2cAddress address, UInt32 cnt)
 		{
-			// The null check and the invoke both read the field under the same lock. A handler
-			// removed by another thread that does not take the lock can still race with this
-			// check.
-			if (this.OnTransmitterAddressed != null)
-				this.OnTransmitterAddressed(slave, address, cnt);
+			// The field is read once, so a handler removed by another thread that does not take
+			// the lock cannot race with the null check.
+			EventHandlerTransmitter handler = this.OnTransmitterAddressed;
+			if (handler != null)
+				handler(slave, address, cnt);
 		}
 		
 		/// <summary>
@@ -74,8 +74,9 @@ namespace brabevex.I2cApi.DotNet
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected void raise_OnReceiverAddressed(Slave slave, I2cAddress address, ArrayList data)
 		{
-			if (this.OnReceiverAddressed != null)
-				this.OnReceiverAddressed(slave, address, data);
+			EventHandlerReceiver handler = this.OnReceiverAddressed;
+			if (handler != null)
+				handler(slave, address, data);
 		}
 
 		private unsafe brabevex.I2cApi.Cpp.CSlave* m_slave;
