@@ -30,36 +30,33 @@ namespace brabevex.I2cApi.DotNet
 		/// <param name="timestamp">Empfangender Timestamp in Takten der Zeitbasis</param>
 		/// <param name="timebase">Zeitbasis in Hz</param>
 		public void SetTimestamp(UInt64 timestamp, UInt32 timebase)
-		{	UInt64 m_milliseconds_resolution;
-			UInt64 m_microseconds_resolution;
-			UInt64 m_nanoseconds_resolution;
+		{	UInt64 milliseconds_resolution;
+			UInt64 microseconds_resolution;
+			UInt64 nanoseconds_resolution;
 			// The arithmetic is widened to 64 bits so the per-day tick count cannot overflow. At
 			// 80 MHz a day is 6,912,000,000,000 ticks.
-			UInt64 timebase_temp = timebase;
-			UInt64 sec_per_min = timebase_temp * 60;
-			UInt64 min_per_hour = sec_per_min * 60;
-			UInt64 hour_per_day = min_per_hour * 24;
-			unsafe
-			{
-				// Works in units of timebase*1000. At 80 MHz this is 80,000,000,000 per
-				// millisecond step, which gives 80,000,000 for microseconds and 80,000 for
-				// nanoseconds.
-				m_milliseconds_resolution = 1000*(*(UInt64*)&timebase_temp);
-				m_microseconds_resolution = m_milliseconds_resolution/1000;
-				m_nanoseconds_resolution = m_microseconds_resolution/1000;
-			}
+			UInt64 ticks_per_second = timebase;
+			UInt64 ticks_per_minute = ticks_per_second * 60;
+			UInt64 ticks_per_hour = ticks_per_minute * 60;
+			UInt64 ticks_per_day = ticks_per_hour * 24;
+			// Works in units of timebase*1000. At 80 MHz this is 80,000,000,000 per
+			// millisecond step, which gives 80,000,000 for microseconds and 80,000 for
+			// nanoseconds.
+			milliseconds_resolution = 1000*ticks_per_second;
+			microseconds_resolution = milliseconds_resolution/1000;
+			nanoseconds_resolution = microseconds_resolution/1000;
 			
 			// divide timestamp into single values
-			m_days = (UInt32)(timestamp/hour_per_day);
-			timestamp = timestamp%hour_per_day;
-			m_hours = (UInt32)(timestamp/min_per_hour);
-			timestamp = timestamp%min_per_hour;
-			m_minutes = (UInt32)(timestamp/sec_per_min);
-			timestamp = timestamp%sec_per_min;
-			m_seconds = (UInt32)(timestamp/timebase_temp);
+			m_days = (UInt32)(timestamp/ticks_per_day);
+			timestamp = timestamp%ticks_per_day;
+			m_hours = (UInt32)(timestamp/ticks_per_hour);
+			timestamp = timestamp%ticks_per_hour;
+			m_minutes = (UInt32)(timestamp/ticks_per_minute);
+			timestamp = timestamp%ticks_per_minute;
+			m_seconds = (UInt32)(timestamp/ticks_per_second);
 			// The remainder within the second is scaled by 10^6 before the finer divisions. For
 			// example, at 80 MHz a remainder of 40,000,000 becomes 4e13, and 4e13 / 8e10 = 500 ms.
-			timestamp = timestamp%timebase_temp*1000000;
+			timestamp = timestamp%ticks_per_second*1000000;
 
 			
 			m_milliseconds = 0;
@@ -67,23 +64,23 @@ namespace brabevex.I2cApi.DotNet
 			m_nanoseconds = 0;
 
 			// These guards protect the divisions. They can only fail for very small timebases.
-			if (m_milliseconds_resolution != 0)
+			if (milliseconds_resolution != 0)
 			{
 				// Milleseconds
-				m_milliseconds = (UInt32)(timestamp/m_milliseconds_resolution);
-				timestamp = timestamp%m_milliseconds_resolution;
+				m_milliseconds = (UInt32)(timestamp/milliseconds_resolution);
+				timestamp = timestamp%milliseconds_resolution;
 				
-				if (m_microseconds_resolution != 0)
+				if (microseconds_resolution != 0)
 				{
 					// Microseconds
-					m_microseconds = (UInt32)(timestamp/m_microseconds_resolution);
+					m_microseconds = (UInt32)(timestamp/microseconds_resolution);
 
 					// The nanosecond step divides the remainder within the microsecond. At 80 MHz,
 					// 40 ticks gives 4e7 / 8e4 = 500 ns.
-					if (m_nanoseconds_resolution != 0)
+					if (nanoseconds_resolution != 0)
 					{
 						// Nanoseconds
-						m_nanoseconds = (UInt32)((timestamp%m_microseconds_resolution)/m_nanoseconds_resolution);
+						m_nanoseconds = (UInt32)((timestamp%microseconds_resolution)/nanoseconds_resolution);
 					}
 				}
 			}
@@ -96,15 +93,15 @@ namespace brabevex.I2cApi.DotNet
 		{ 
 			// Builds the new object with timestamp 1 and timebase 1 only to get an instance. Every
 			// field is overwritten right after.
-			ParsedTimestamp m_parsed_timestamp = new ParsedTimestamp(1, 1);
-			m_parsed_timestamp.m_days = this.m_days;
-			m_parsed_timestamp.m_hours = this.m_hours;
-			m_parsed_timestamp.m_minutes = this.m_minutes;
-			m_parsed_timestamp.m_seconds = this.m_seconds;
-			m_parsed_timestamp.m_milliseconds = this.m_milliseconds;
-			m_parsed_timestamp.m_microseconds = this.m_microseconds;
-			m_parsed_timestamp.m_nanoseconds = this.m_nanoseconds;
-			return m_parsed_timestamp;
+			ParsedTimestamp parsed_timestamp = new ParsedTimestamp(1, 1);
+			parsed_timestamp.m_days = this.m_days;
+			parsed_timestamp.m_hours = this.m_hours;
+			parsed_timestamp.m_minutes = this.m_minutes;
+			parsed_timestamp.m_seconds = this.m_seconds;
+			parsed_timestamp.m_milliseconds = this.m_milliseconds;
+			parsed_timestamp.m_microseconds = this.m_microseconds;
+			parsed_timestamp.m_nanoseconds = this.m_nanoseconds;
+			return parsed_timestamp;
 		}
 
 		/// <summary>
@@ -124,7 +121,7 @@ namespace brabevex.I2cApi.DotNet
 		{
 			get { return this.m_days; }
 			// The setters store the value without checking it against the unit's normal range.
-			set { this.m_days = (UInt32)value; }
+			set { this.m_days = value; }
 		}
 		
 		/// <summary>
@@ -133,7 +130,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 Hours
 		{
 			get { return this.m_hours; }
-			set { this.m_hours = (UInt32)value; }
+			set { this.m_hours = value; }
 		}
 		
 		/// <summary>
@@ -142,7 +139,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 Minutes
 		{
 			get { return this.m_minutes; }
-			set { this.m_minutes = (UInt32)value; }
+			set { this.m_minutes = value; }
 		}
 		
 		/// <summary>
@@ -151,7 +148,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 Seconds
 		{
 			get { return this.m_seconds; }
-			set { this.m_seconds = (UInt32)value; }
+			set { this.m_seconds = value; }
 		}
 		
 		/// <summary>
@@ -160,7 +157,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 MilliSeconds
 		{
 			get { return this.m_milliseconds; }
-			set { this.m_milliseconds = (UInt32)value; }
+			set { this.m_milliseconds = value; }
 		}
 		
 		/// <summary>
@@ -169,7 +166,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 MicroSeconds
 		{
 			get { return this.m_microseconds; }
-			set { this.m_microseconds = (UInt32)value; }
+			set { this.m_microseconds = value; }
 		}
 		
 		/// <summary>
@@ -178,7 +175,7 @@ namespace brabevex.I2cApi.DotNet
 		public UInt32 NanoSeconds
 		{
 			get { return this.m_nanoseconds; }
-			set { this.m_nanoseconds = (UInt32)value; }
+			set { this.m_nanoseconds = value; }
 		}
 
 		
