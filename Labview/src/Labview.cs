@@ -22,16 +22,16 @@ public class Labview
 	/// <param name="serial_number"></param>
 	public void Open(BoardType board_type, UInt16 serial_number)
 	{
-    	HardwareInfo board_number = new HardwareInfo();
+    	HardwareInfo hardware_info = new HardwareInfo();
 		// An existing Board object is reused, so calling Open again reopens through the same
 		// instance.
 		if ( m_board == null )
 		{
 			m_board = new Board();
 		}
-		board_number.board_type = board_type;
-		board_number.serial_number = serial_number;
-		m_board.Open(board_number);
+		hardware_info.board_type = board_type;
+		hardware_info.serial_number = serial_number;
+		m_board.Open(hardware_info);
 		// The licence is read from the info of the opened board, so this check can only run after
 		// Open succeeds.
 		if ( !m_board.HardwareInfoOfOpenBoard.software_licenses.labview ) 
@@ -77,7 +77,6 @@ public class Labview
 	/// <returns></returns>
 	public byte[] Master(UInt16 i2c_address, [MarshalAs(UnmanagedType.U1)] bool i2c_address_10bit, [MarshalAs(UnmanagedType.U1)] bool tx, byte[] tx_data, [MarshalAs(UnmanagedType.U1)] bool rx, uint rx_number_bytes, uint bitrate, uint bitrate_hs)
 	{
-		bool tru = true;
 		MasterMessageList list_messages = new MasterMessageList();
 		MasterMessageRx message_rx = null;
 		I2cAddress i2c_address_class = new I2cAddress(i2c_address, i2c_address_10bit);
@@ -86,9 +85,7 @@ public class Labview
 		// When no board is open, an empty array is returned instead of throwing.
 		if (m_board == null)
 		{
-			byte[] bytes = new byte[0];
-			bytes.Initialize();
-			return bytes;
+			return new byte[0];
 		}
 
 		m_board.Master.Bitrate = bitrate;
@@ -100,13 +97,13 @@ public class Labview
 		}
 
 		// A write is added before a read, so the list goes out as write then read in one transfer.
-		if (tx == tru)
+		if (tx)
 		{
 			arraylist_tx.ByteArray = tx_data;
 			MasterMessageTx message_tx = new MasterMessageTx(i2c_address_class, arraylist_tx);
 			list_messages.Add(message_tx);
 		}
-		if (rx == tru)
+		if (rx)
 		{
 			message_rx = new MasterMessageRx(i2c_address_class, rx_number_bytes);
 			list_messages.Add(message_rx);
@@ -114,7 +111,7 @@ public class Labview
 
 		m_board.Master.TransferData(list_messages);
 
-		if (rx == tru)
+		if (rx)
 		{
 			// message_rx is set whenever rx is true, so this read follows the transfer that filled
 			// it.
@@ -122,9 +119,7 @@ public class Labview
 		}
 		else
 		{
-			byte[] bytes = new byte[0];
-			bytes.Initialize();
-			return bytes;
+			return new byte[0];
 		}
 	}
 
