@@ -63,21 +63,20 @@ namespace brabevex.I2cApi.DotNet
 		/// </summary>
 		public virtual unsafe void Dispose()
 		{
-			// The pointer is read into a local and the field is cleared afterwards, so a second
-			// Dispose finds null and does not disconnect or delete again.
-			brabevex.I2cApi.Cpp.CBoard* dispose_m_board;
 			// check thread
 			if (m_thread_hash_code != Thread.CurrentThread.GetHashCode ())
 				throw (new ExceptionThreading ());
 
 			// free board
 			GC.SuppressFinalize(this);
-			if ((dispose_m_board = this.m_board) != null)
+			if (this.m_board != null)
 			{
 			  // The board is disconnected before its native object is deleted.
-			  dispose_m_board->disconnect();
-			  Module.delete(dispose_m_board);
+			  this.m_board->disconnect();
+			  Module.delete(this.m_board);
 			}
+			// The field is cleared, so a second Dispose finds null and does not disconnect or
+			// delete again.
 			this.m_board = null;
 		}
 
