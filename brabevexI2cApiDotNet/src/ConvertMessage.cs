@@ -7,51 +7,49 @@ namespace brabevex.I2cApi.DotNet
 	/// </summary>
 	class ConvertMessage
 	{
-		public static unsafe void ToManaged(brabevex.I2cApi.Cpp.SI2cMessage * unmanaged_msg, TracerMessage mp)
+		public static unsafe void ToManaged(brabevex.I2cApi.Cpp.SI2cMessage * unmanaged_msg, TracerMessage managed_msg)
 		{
-			// An unlisted native type falls to default and leaves mp.type as it was.
+			// An unlisted native type falls to default and leaves managed_msg.type as it was.
 			switch (unmanaged_msg->type)
 			{
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_FRAME_START:
-					mp.type = TracerMessageType.MSG_FRAME_START;
+					managed_msg.type = TracerMessageType.MSG_FRAME_START;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_FRAME_STOP:
-					mp.type = TracerMessageType.MSG_FRAME_STOP;
+					managed_msg.type = TracerMessageType.MSG_FRAME_STOP;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_FRAME_ACK:
-					mp.type = TracerMessageType.MSG_FRAME_ACK;
+					managed_msg.type = TracerMessageType.MSG_FRAME_ACK;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_FRAME_NACK:
-					mp.type = TracerMessageType.MSG_FRAME_NACK;
+					managed_msg.type = TracerMessageType.MSG_FRAME_NACK;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_FRAME_DATA:
-					mp.type = TracerMessageType.MSG_FRAME_DATA;
-					// Only the data kinds carry a payload. For every other type mp.data keeps its
-					// previous value.
-					mp.data = unmanaged_msg->u.data;
+					managed_msg.type = TracerMessageType.MSG_FRAME_DATA;
+					// Only the data kinds carry a payload. For every other type managed_msg.data
+					// keeps its previous value.
+					managed_msg.data = unmanaged_msg->u.data;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_BIT_START:
-					mp.type = TracerMessageType.MSG_BIT_START;
+					managed_msg.type = TracerMessageType.MSG_BIT_START;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_BIT_STOP:
-					mp.type = TracerMessageType.MSG_BIT_STOP;
+					managed_msg.type = TracerMessageType.MSG_BIT_STOP;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_BIT_DATA:
-					mp.type = TracerMessageType.MSG_BIT_DATA;
-					mp.data = unmanaged_msg->u.data;
+					managed_msg.type = TracerMessageType.MSG_BIT_DATA;
+					managed_msg.data = unmanaged_msg->u.data;
 					break;
 				case brabevex.I2cApi.Cpp.SI2cMessage.MessageTypes.MSG_I2C_PROTOCOL_ERROR:
-					mp.type = TracerMessageType.MSG_I2C_PROTOCOL_ERROR;
+					managed_msg.type = TracerMessageType.MSG_I2C_PROTOCOL_ERROR;
 					break;
 				default:
 					break;
 			}
-			UInt64 temp;
 			// The 64-bit timestamp joins two 32-bit halves. For example, upper 1 and lower 5 give
 			// 0x100000005.
-			temp = (UInt64)(unmanaged_msg->timestamp.ts_upper) << 32;
-			temp |= unmanaged_msg->timestamp.ts;
-			mp.timestamp = temp;
+			managed_msg.timestamp = (UInt64)(unmanaged_msg->timestamp.ts_upper) << 32;
+			managed_msg.timestamp |= unmanaged_msg->timestamp.ts;
 		}
 		
 		public static unsafe void ToUnmanaged(TracerMessage msg, brabevex.I2cApi.Cpp.SI2cMessage * unmanaged_msg)
