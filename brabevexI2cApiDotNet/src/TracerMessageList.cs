@@ -232,7 +232,7 @@ namespace brabevex.I2cApi.DotNet
         {
             get
             {
-                int ret = new int();
+                int ret = 0;
 
                 Monitor.Enter(m_lock);
 
@@ -255,10 +255,10 @@ namespace brabevex.I2cApi.DotNet
 
                         msg = this[middle];
 
-                        // A timestamp of all ones (unchecked -1) marks a message without a time.
+                        // A timestamp of all ones, UInt64.MaxValue, marks a message without a time.
                         // Such entries are skipped forward until a timed message or the right
                         // bound is reached.
-                        if (msg.timestamp == unchecked((ulong)(-1)))
+                        if (msg.timestamp == UInt64.MaxValue)
                         {
                             do
                             {
@@ -283,7 +283,7 @@ namespace brabevex.I2cApi.DotNet
                                     break;
                                 }
                             }
-                            while (msg.timestamp == unchecked((ulong)(-1)));
+                            while (msg.timestamp == UInt64.MaxValue);
                         }
 
                         if (done)
