@@ -66,7 +66,7 @@ namespace brabevex.I2cApi.DotNet
 		{
 			get
 			{
-				return (void*)this.m_data;
+				return this.m_data;
 			}
 		}
 
