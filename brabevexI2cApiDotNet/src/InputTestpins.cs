@@ -30,10 +30,10 @@ namespace brabevex.I2cApi.DotNet
 		public virtual object Clone()
 		{ 
 			// Clone copies both value fields, so the copy stands alone.
-			InputTestpinsMessage temp = new InputTestpinsMessage();
-			temp.status = this.status;
-			temp.timestamp = this.timestamp;
-			return temp;
+			InputTestpinsMessage input_testpins_message = new InputTestpinsMessage();
+			input_testpins_message.status = this.status;
+			input_testpins_message.timestamp = this.timestamp;
+			return input_testpins_message;
 		}
 	}
 

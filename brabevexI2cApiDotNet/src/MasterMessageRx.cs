@@ -24,12 +24,12 @@ namespace brabevex.I2cApi.DotNet
 		{	int index;
 			// The received bytes are copied one by one into the fresh list that the constructor
 			// creates.
-			MasterMessageRx m_rx = new MasterMessageRx(this.Address, this.NumberOfBytes);
+			MasterMessageRx message_rx = new MasterMessageRx(this.Address, this.NumberOfBytes);
 			for (index = 0; index < this.Data.Count; index++)
 			{
-				m_rx.Data.Add(this.Data[index]);
+				message_rx.Data.Add(this.Data[index]);
 			}
-			return m_rx;
+			return message_rx;
 		}
 
 		/// <summary>

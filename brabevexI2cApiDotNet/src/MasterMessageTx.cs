@@ -23,10 +23,10 @@ namespace brabevex.I2cApi.DotNet
 		{ 
 			// The constructor clones address and data again, so the copy shares neither with this
 			// message.
-			MasterMessageTx m_tx = new MasterMessageTx(this.Address, this.Data);
+			MasterMessageTx message_tx = new MasterMessageTx(this.Address, this.Data);
 			// The transfer count is copied by hand because the constructor does not take it.
-			m_tx.BytesTransferred = BytesTransferred;
-			return m_tx;
+			message_tx.BytesTransferred = BytesTransferred;
+			return message_tx;
 		}
 
 		/// <summary>

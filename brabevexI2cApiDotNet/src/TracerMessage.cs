@@ -18,11 +18,11 @@ namespace brabevex.I2cApi.DotNet
 		/// </summary>
 		public virtual object Clone()
 		{ 
-			TracerMessage temp = new TracerMessage();
-			temp.type = this.type;
-			temp.data = this.data;
-			temp.timestamp = this.timestamp;
-			return temp;
+			TracerMessage tracer_message = new TracerMessage();
+			tracer_message.type = this.type;
+			tracer_message.data = this.data;
+			tracer_message.timestamp = this.timestamp;
+			return tracer_message;
 		}
 	}
 }
